@@ -38,6 +38,7 @@ public class WaterMelonController : MonoBehaviour {
 			// Disabling the collider stops a hit melon from touching the destroyer later and
 			// counting as a miss.
 			thisCollider.enabled = false;
+			WaterManager.score++;
 
 			transform.localRotation = Quaternion.identity;
 			isRoll = false;
