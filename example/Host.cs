@@ -23,10 +23,10 @@ public static class Host
 		return go;
 	}
 
-	static GameObject Place(string name, string tag, float x, float y = 0)
+	static GameObject Place(string name, string tag, float x)
 	{
 		GameObject go = new GameObject(name) { tag = tag };
-		go.transform.position = new Vector3(x, y, 0);
+		go.transform.position = new Vector3(x, 0, 0);
 		return go;
 	}
 
@@ -106,7 +106,7 @@ public static class Host
 		WaterMelon melons = new WaterMelon();
 		foreach (FieldInfo field in typeof(WaterMelon).GetFields())
 		{
-			float speed = float.Parse(field.Name.Substring(2).Replace('_', '-'));
+			float speed = float.Parse(field.Name.Substring(2).Replace('_', '-'), CultureInfo.InvariantCulture);
 			field.SetValue(melons, Melon(field.Name, speed));
 		}
 		manager.waterMelon = melons;

@@ -64,6 +64,18 @@ public class GameTests
 		return Engine.activeObjects.Where(o => o.GetComponent<WaterMelonController>()).ToArray();
 	}
 
+	// Runs frames until such a melon is on screen.
+	static GameObject WaitForMelon(Func<GameObject, bool> like)
+	{
+		GameObject melon = null;
+		for (int i = 0; i < 600 && !melon; i++)
+		{
+			Frame();
+			melon = Melons().FirstOrDefault(like);
+		}
+		return melon;
+	}
+
 	int Count(string line)
 	{
 		return output.ToString().Split('\n').Count(l => l.Contains(line));
@@ -189,12 +201,7 @@ public class GameTests
 			Assert.Equal(name.StartsWith("go0") ? -1 : name.StartsWith("go_0") ? 1 : name.StartsWith("go_") ? 4 : -4, x);
 
 		// A side melon that has just appeared, when the twentieth miss comes.
-		GameObject side = null;
-		for (int i = 0; i < 600 && !side; i++)
-		{
-			Frame();
-			side = Melons().FirstOrDefault(m => Math.Abs(m.transform.position.x) == 4);
-		}
+		GameObject side = WaitForMelon(m => Math.Abs(m.transform.position.x) == 4);
 		WaterManager.numberOfFalse = 20;
 		Run("wait 0.5");
 		Assert.True(Shown("GameOver"));
@@ -286,12 +293,7 @@ public class GameTests
 	public void PauseStopsMelonsAndSpawningAndResumes()
 	{
 		Play();
-		GameObject melon = null;
-		for (int i = 0; i < 600 && !melon; i++)
-		{
-			Frame();
-			melon = Melons().FirstOrDefault(m => m.name.Contains("2"));
-		}
+		GameObject melon = WaitForMelon(m => m.name.Contains("2"));
 		Run("click pause");
 		GameObject[] paused = Melons();
 		float x = melon.transform.position.x;
