@@ -135,45 +135,42 @@ public static class Host
 		string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
 		string command = words.Length > 0 ? words[0] : "";
 		string argument = words.Length > 1 ? words[1] : "";
+		CircleCollider2D stick = null;
+		MonoBehaviour script = Engine.activeObjects.Select(o => o.GetComponent<MonoBehaviour>())
+			.FirstOrDefault(s => s && s.GetType().GetMethod(argument, Type.EmptyTypes) != null);
 		if (command == "show")
+		{
 			Show();
-		else if (command == "wait" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+			return;
+		}
+		if (command == "wait" && float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
 		{
 			for (float t = 0; t < seconds - frame / 2; t += frame)
 				Engine.Frame(frame);
+			return;
 		}
-		else if (command == "click")
-		{
-			MonoBehaviour script = Engine.activeObjects.Select(o => o.GetComponent<MonoBehaviour>())
-				.FirstOrDefault(s => s && s.GetType().GetMethod(argument, Type.EmptyTypes) != null);
-			if (script == null)
-				Console.WriteLine("No active script has " + argument);
-			else
-			{
-				script.GetType().GetMethod(argument, Type.EmptyTypes).Invoke(script, null);
-				Engine.Frame(frame);
-			}
-		}
-		else if (command == "toggle" && Find<Toggle>() != null)
-		{
+		if (command == "click" && script)
+			script.GetType().GetMethod(argument, Type.EmptyTypes).Invoke(script, null);
+		else if (command == "toggle" && Find<Toggle>())
 			Find<Toggle>().isOn = !Find<Toggle>().isOn;
-			Engine.Frame(frame);
-		}
 		else if (command == "key" && Enum.TryParse(argument, out KeyCode key))
-		{
 			Engine.PressKey(key);
-			Engine.Frame(frame);
-		}
 		else if (command == "hit" && GameObject.FindGameObjectWithTag("bou"))
 		{
-			CircleCollider2D stick = GameObject.FindGameObjectWithTag("bou").GetComponent<CircleCollider2D>();
+			stick = GameObject.FindGameObjectWithTag("bou").GetComponent<CircleCollider2D>();
 			stick.enabled = true;
-			Engine.Frame(frame);
-			stick.enabled = false;
-			Engine.Frame(frame);
 		}
 		else
-			Console.WriteLine("Unknown here: " + line);
+		{
+			Console.WriteLine(command == "click" ? "No active script has " + argument : "Unknown here: " + line);
+			return;
+		}
+		// The frame in which the player acts, and the next, which shows what that did: a scene
+		// loaded at the end of the first has started by the end of the second.
+		Engine.Frame(frame);
+		if (stick)
+			stick.enabled = false;
+		Engine.Frame(frame);
 	}
 
 	static T Find<T>() where T : Component

@@ -37,7 +37,6 @@ public class GameTests
 	{
 		Host.Start();
 		Run("click playGame");
-		Frame();
 	}
 
 	// The round ends with that score on the next Update, and its results show on the one after.
@@ -107,7 +106,6 @@ public class GameTests
 		foreach (string language in new[] { "EN", "JP", "VI" })
 			Assert.Equal(language == kept, Shown("Menu" + language));
 		Run("click playGame");
-		Frame();
 		foreach (string language in new[] { "EN", "JP", "VI" })
 			Assert.Equal(language == kept, Shown("Pause" + language));
 	}
@@ -239,13 +237,11 @@ public class GameTests
 		EndRound(20);
 		Assert.Equal(new[] { "30", "20", "5" }, tops.Select(Text));
 		Run("click rePlay");
-		Frame();
 		EndRound(8);
 		Assert.Equal(new[] { "30", "20", "8" }, tops.Select(Text));
 		Assert.True(Shown("GameOver"));
 		Assert.False(Shown("PopUp") || Shown("Stars"));
 		Run("click rePlay");
-		Frame();
 		EndRound(40);
 		Assert.Equal(new[] { "40", "20", "8" }, tops.Select(Text));
 		Assert.Equal("40", Text("PopUpScore"));
@@ -265,7 +261,6 @@ public class GameTests
 		Frame();
 		Assert.Equal(1, Count("spot " + ImobileController.SPOTIDFORFULL + " shown"));
 		Run("click rePlay");
-		Frame();
 		WaterManager.countGameOver = 3;
 		EndRound(0);
 		Assert.Equal(1, Count("spot " + ImobileController.SPOTIDFORFULL + " shown"));
@@ -280,7 +275,6 @@ public class GameTests
 		EndRound(5);
 		Assert.True(audio.isPlaying && audio.clip.name == "winner");
 		Run("click rePlay");
-		Frame();
 		output.GetStringBuilder().Clear();
 		audio = GameObject.Find("WaterManager").GetComponent<AudioSource>();
 		EndRound(1);
