@@ -8,7 +8,7 @@ namespace UnityEngine
 
 	public class AudioSource : Behaviour
 	{
-		AudioClip playing;
+		AudioClip assigned;
 		public bool loop;
 		public float volume = 1;
 		public bool isPlaying { get; private set; }
@@ -16,12 +16,12 @@ namespace UnityEngine
 		// Another clip stops what was playing.
 		public AudioClip clip
 		{
-			get { return playing; }
+			get { return assigned; }
 			set
 			{
-				if (value != playing)
+				if (value != assigned)
 					isPlaying = false;
-				playing = value;
+				assigned = value;
 			}
 		}
 
