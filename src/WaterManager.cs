@@ -84,6 +84,7 @@ public class WaterManager : MonoBehaviour {
 		isLLoseSound = true;
 		allowPopUp = true;
 		allowCount = true;
+		Time.timeScale = 1;
 
 		ui.PopUpArea.SetActive (false);
 		ui.gameOverArea.SetActive (false);
@@ -139,19 +140,20 @@ public class WaterManager : MonoBehaviour {
 				allowPopUp = false;
 			}
 
-			// Score is the best. Score2 and Score3 take a new value only when it lies strictly
-			// between the rank above and their current value. Example: with 30 and 12 stored, a
-			// score of 20 makes Score2 20. Ties are not stored, so running this every frame writes
-			// nothing twice.
+			// Score is the best. A new score takes its rank and moves the ones below it down one.
+			// Example: with 30, 12 and 5 stored, a score of 20 gives 30, 20 and 12. Ties are not
+			// stored, so running this every frame writes nothing twice.
 			if (PlayerPrefs.GetFloat ("Score") < score) 
 			{
-
+				PlayerPrefs.SetFloat ("Score3", PlayerPrefs.GetFloat ("Score2"));
+				PlayerPrefs.SetFloat ("Score2", PlayerPrefs.GetFloat ("Score"));
 				PlayerPrefs.SetFloat ("Score", score);
 				isHighScore = true;
 			}
 			
 			if (PlayerPrefs.GetFloat ("Score") > score && score > PlayerPrefs.GetFloat ("Score2")) 
 			{
+				PlayerPrefs.SetFloat ("Score3", PlayerPrefs.GetFloat ("Score2"));
 				PlayerPrefs.SetFloat ("Score2", score);
 			}
 			
@@ -202,8 +204,8 @@ public class WaterManager : MonoBehaviour {
 		}
 		
 		// Music plays only during the round with sound on. Volume eases towards its target by 0.3
-		// times deltaTime per frame, about 0.005 at 60 fps. After the round, the winner clip plays
-		// on a high score, otherwise the lose clip plays once.
+		// times deltaTime per frame, about 0.005 at 60 fps. After the round with sound on, the winner
+		// clip plays on a high score, otherwise the lose clip plays once.
 		if (!isGameOver
 			&& Prefs.GetBool ("SoundOn")) 
 		{
@@ -213,7 +215,7 @@ public class WaterManager : MonoBehaviour {
 			if (!audio.isPlaying)
 				audio.Play ();
 		} 
-		else if (isHighScore) 
+		else if (isHighScore && Prefs.GetBool ("SoundOn")) 
 		{
 			audio.clip = sound.winner;
 			audio.loop = false;
@@ -221,7 +223,7 @@ public class WaterManager : MonoBehaviour {
 			if (!audio.isPlaying)
 				audio.Play ();
 		} 
-		else if (isLLoseSound) 
+		else if (isGameOver && isLLoseSound && Prefs.GetBool ("SoundOn")) 
 		{
 			audio.clip = sound.gameOver;
 			audio.loop = false;
@@ -261,7 +263,7 @@ public class WaterManager : MonoBehaviour {
 				
 				if (time >= 0 && time <= 4) 
 				{
-					countGameOver++;
+					countNumberOfWM0++;
 				}
 				
 				yield return new WaitForSeconds(time);

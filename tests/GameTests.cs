@@ -183,7 +183,7 @@ public class GameTests
 		for (int i = 0; i < 3; i++)
 		{
 			WaterManager.numberOfFalse = 0;
-			spawns.AddRange(Spawns(10));
+			spawns.AddRange(Spawns(30));
 		}
 		Assert.All(spawns, s => Assert.Contains(s.name, slow));
 		int misses = WaterManager.numberOfFalse;
@@ -192,7 +192,7 @@ public class GameTests
 		Assert.Equal("Miss: " + misses, Text("Miss"));
 		WaterManager.score = 16;
 		WaterManager.numberOfFalse = 0;
-		List<(string name, float x)> fast = Spawns(8);
+		List<(string name, float x)> fast = Spawns(20);
 		Assert.Contains(fast, s => !slow.Contains(s.name));
 		Assert.DoesNotContain(fast, s => s.name.Contains("14"));
 		foreach ((string name, float x) in spawns.Concat(fast))
@@ -235,15 +235,15 @@ public class GameTests
 		string[] tops = { "Top1", "Top2", "Top3" };
 		Play();
 		EndRound(20);
-		Assert.Equal(new[] { "30", "20", "5" }, tops.Select(Text));
+		Assert.Equal(new[] { "30", "20", "12" }, tops.Select(Text));
 		Run("click rePlay");
-		EndRound(8);
-		Assert.Equal(new[] { "30", "20", "8" }, tops.Select(Text));
+		EndRound(15);
+		Assert.Equal(new[] { "30", "20", "15" }, tops.Select(Text));
 		Assert.True(Shown("GameOver"));
 		Assert.False(Shown("PopUp") || Shown("Stars"));
 		Run("click rePlay");
 		EndRound(40);
-		Assert.Equal(new[] { "40", "20", "8" }, tops.Select(Text));
+		Assert.Equal(new[] { "40", "30", "20" }, tops.Select(Text));
 		Assert.Equal("40", Text("PopUpScore"));
 		Assert.True(Shown("PopUp") && Shown("Stars"));
 		Assert.False(Shown("GameOver"));
@@ -257,9 +257,11 @@ public class GameTests
 	{
 		Play();
 		WaterManager.countGameOver = 2;
+		Run("wait 3");
 		EndRound(0);
 		Frame();
 		Assert.Equal(1, Count("spot " + ImobileController.SPOTIDFORFULL + " shown"));
+		Assert.Equal(3, WaterManager.countGameOver);
 		Run("click rePlay");
 		WaterManager.countGameOver = 3;
 		EndRound(0);
@@ -281,6 +283,15 @@ public class GameTests
 		Frame();
 		Assert.Equal(1, Count("Plays lose"));
 		Assert.True(audio.isPlaying && audio.clip.name == "lose");
+
+		// With sound off, neither plays, at the start or at the end.
+		output.GetStringBuilder().Clear();
+		Host.Start();
+		Run("toggle", "click playGame");
+		EndRound(50);
+		Run("click rePlay");
+		EndRound(1);
+		Assert.Equal(0, Count("Plays lose") + Count("Plays winner"));
 	}
 
 	[Fact]
@@ -294,9 +305,13 @@ public class GameTests
 		Run("wait 3");
 		Assert.Equal(paused, Melons());
 		Assert.Equal(x, melon.transform.position.x);
-		Run("click pause", "wait 2");
+		Run("click pause", "wait 5");
 		Assert.NotEqual(x, melon.transform.position.x);
 		Assert.Contains(Melons(), m => !paused.Contains(m));
+
+		// A round left while paused, the next one runs.
+		Run("click pause", "click rePlay");
+		Assert.NotEmpty(Spawns(2));
 	}
 
 	[Fact]
