@@ -63,8 +63,8 @@ public class WaterManager : MonoBehaviour {
 	/// </summary>
 	public static bool allowCount = true;
 	private bool isHighScore;
-	private bool isLLoseSound = true;
-	private bool flag2 = true;
+	private bool isLoseSound = true;
+	private bool allowGameOverArea = true;
 	
 	/// <summary>
 	/// Raised by one on every spawn, so random keeps a gap of two ahead of its counter. Once the
@@ -81,7 +81,7 @@ public class WaterManager : MonoBehaviour {
 		numberOfFalse = 0;
 		isGameOver = false;
 		isHighScore = false;
-		isLLoseSound = true;
+		isLoseSound = true;
 		allowPopUp = true;
 		allowCount = true;
 		Time.timeScale = 1;
@@ -168,17 +168,17 @@ public class WaterManager : MonoBehaviour {
 			ui.Top2.text = PlayerPrefs.GetFloat ("Score2").ToString();
 			ui.Top3.text = PlayerPrefs.GetFloat ("Score3").ToString();
 			
-			// Once the popup has been shown, flag2 stops Update from bringing the game-over panel
-			// back. closePopUp shows that panel instead.
+			// Once the popup has been shown, allowGameOverArea stops Update from bringing the game-over
+			// panel back. closePopUp shows that panel instead.
 			if (isHighScore) 
 			{
 				ui.gameOverArea.SetActive (false);
 				showPopUp ();
 				
-				flag2 = false;
+				allowGameOverArea = false;
 			}
 			
-			if (!isHighScore && flag2) 
+			if (!isHighScore && allowGameOverArea) 
 			{
 				ui.gameOverArea.SetActive (true);
 			}
@@ -223,14 +223,14 @@ public class WaterManager : MonoBehaviour {
 			if (!audio.isPlaying)
 				audio.Play ();
 		} 
-		else if (isGameOver && isLLoseSound && Prefs.GetBool ("SoundOn")) 
+		else if (isGameOver && isLoseSound && Prefs.GetBool ("SoundOn")) 
 		{
 			audio.clip = sound.gameOver;
 			audio.loop = false;
 			if (!audio.isPlaying) 
 			{
 				audio.Play ();
-				isLLoseSound = false;
+				isLoseSound = false;
 			}
 		}
 	}

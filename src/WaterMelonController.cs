@@ -6,13 +6,13 @@ public class WaterMelonController : MonoBehaviour {
 	public float rolSpeed = 2;
 	private bool isRoll = true;
 	
-	private Animator thisAim;
+	private Animator thisAnim;
 	private CircleCollider2D thisCollider;
 
 	// Use this for initialization
 	void Start () 
 	{
-		thisAim = GetComponent<Animator>();
+		thisAnim = GetComponent<Animator>();
 		thisCollider = this.gameObject.GetComponent<CircleCollider2D> ();
 		isRoll = true;
 	}
@@ -42,7 +42,7 @@ public class WaterMelonController : MonoBehaviour {
 
 			transform.localRotation = Quaternion.identity;
 			isRoll = false;
-			thisAim.SetBool("beHit", true);
+			thisAnim.SetBool("beHit", true);
 			
 			Invoke("destroyGameObject", 0.5f);
 		}
