@@ -166,7 +166,7 @@ public class GameStartManager : MonoBehaviour
 	{
 		playSound (sound.clickSound);
 		//IMOBILE//
-		IMobileSdkAdsUnityPlugin.show("YOUR_WALL_SPOT_ID");
+		IMobileSdkAdsUnityPlugin.show(ImobileController.SPOTIDFORWALL);
 	}
 	public void zalbevelRedirect()
 	{

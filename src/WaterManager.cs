@@ -136,7 +136,7 @@ public class WaterManager : MonoBehaviour {
 			// multiple of three.
 			if (countGameOver >= 3 && countGameOver % 3 == 0 && allowPopUp) 
 			{
-				IMobileSdkAdsUnityPlugin.show ("YOUR_FULL_SPOT_ID");
+				IMobileSdkAdsUnityPlugin.show (ImobileController.SPOTIDFORFULL);
 				allowPopUp = false;
 			}
 
@@ -400,7 +400,7 @@ public class WaterManager : MonoBehaviour {
 	public void showWall()
 	{
 		playSound(sound.clickSound);
-		IMobileSdkAdsUnityPlugin.show ("YOUR_WALL_SPOT_ID");
+		IMobileSdkAdsUnityPlugin.show (ImobileController.SPOTIDFORWALL);
  	}
 	public void showPopUp()
 	{ 
