@@ -314,59 +314,59 @@ public class WaterManager : MonoBehaviour {
 		
 		if (rNumber <= 1) 
 		{
-			Instantiate (waterMelon.go0, new Vector3 (spawn0.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go0, new Vector3 (spawn0.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 2) 
 		{
-			Instantiate (waterMelon.go_0, new Vector3 (spawn_0.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go_0, new Vector3 (spawn_0.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 4) 
 		{
-			Instantiate (waterMelon.go2, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0)); 
+			Instantiate (waterMelon.go2, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.identity); 
 		} 
 		else if (rNumber <= 7) 
 		{
-			Instantiate (waterMelon.go_2, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0)); 
+			Instantiate (waterMelon.go_2, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.identity); 
 		} 
 		else if (rNumber <= 10) 
 		{
-			Instantiate (waterMelon.go4, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go4, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 13) 
 		{
-			Instantiate (waterMelon.go_4, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0)); 
+			Instantiate (waterMelon.go_4, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.identity); 
 		} 
 		else if (rNumber <= 16) 
 		{
-			Instantiate (waterMelon.go6, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go6, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 19) 
 		{
-			Instantiate (waterMelon.go_6, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go_6, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 22) 
 		{
-			Instantiate (waterMelon.go8, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go8, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 25) 
 		{
-			Instantiate (waterMelon.go_8, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go_8, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 28) 
 		{
-			Instantiate (waterMelon.go10, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go10, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 31) 
 		{
-			Instantiate (waterMelon.go_10, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go_10, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 34) 
 		{
-			Instantiate (waterMelon.go12, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go12, new Vector3 (spawnLeft.transform.position.x, y, 0), Quaternion.identity);
 		} 
 		else if (rNumber <= 37) 
 		{
-			Instantiate (waterMelon.go_12, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.Euler (0, 0, 0));
+			Instantiate (waterMelon.go_12, new Vector3 (spawnRight.transform.position.x, y, 0), Quaternion.identity);
 		}
 	}
 	
