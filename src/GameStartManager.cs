@@ -36,16 +36,16 @@ public class GameStartManager : MonoBehaviour
 	/// Logo and WaterManager compare this string with "Japanese" and "Vietnamese", so it must be
 	/// set before their Start runs.
 	/// </summary>
-	public static string checkLanguageSystem=null;
+	public static string systemLanguage=null;
 
 	void Awake()
 	{
 
 		// Any system language other than Japanese or Vietnamese falls back to the English menu.
 		// The other two roots are destroyed.
-		checkLanguageSystem = Application.systemLanguage.ToString().Trim();
-		Debug.Log (checkLanguageSystem);
-		if (checkLanguageSystem == "Japanese") {
+		systemLanguage = Application.systemLanguage.ToString().Trim();
+		Debug.Log (systemLanguage);
+		if (systemLanguage == "Japanese") {
 			langNo = 1;
 			Debug.Log("ssss "+langNo);
 			uiManager.uiJP.SetActive (true);
@@ -56,7 +56,7 @@ public class GameStartManager : MonoBehaviour
 				Destroy (uiManager.uiENG);
 			}
 				
-		} else if (checkLanguageSystem == "Vietnamese") {
+		} else if (systemLanguage == "Vietnamese") {
 			langNo = 2;
 			uiManager.uiVI.SetActive (true);
 			if (uiManager.uiJP) {

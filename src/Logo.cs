@@ -10,10 +10,10 @@ public class Logo : MonoBehaviour {
 	void Start () {
 		thisImage = GetComponent<Image>();
 		// Uses the same language string as the menus. Any other language gets the English logo.
-		if (GameStartManager.checkLanguageSystem == "Japanese") {
+		if (GameStartManager.systemLanguage == "Japanese") {
 			
 			thisImage.sprite = logoJP;
-		} else if (GameStartManager.checkLanguageSystem == "Vietnamese") {
+		} else if (GameStartManager.systemLanguage == "Vietnamese") {
 			
 			thisImage.sprite = logoVI;
 		} else {

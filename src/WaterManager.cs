@@ -89,14 +89,14 @@ public class WaterManager : MonoBehaviour {
 		ui.PopUpArea.SetActive (false);
 		ui.gameOverArea.SetActive (false);
 		ui.starParticle.SetActive(false);
-		if(GameStartManager.checkLanguageSystem == "Japanese"){
+		if(GameStartManager.systemLanguage == "Japanese"){
 			if(ui.ENG){
 				Destroy(ui.ENG);
 			}
 			if(ui.VI){
 				Destroy(ui.VI);
 			}
-		}else if(GameStartManager.checkLanguageSystem == "Vietnamese"){
+		}else if(GameStartManager.systemLanguage == "Vietnamese"){
 			if(ui.ENG){
 				Destroy(ui.ENG);
 			}
